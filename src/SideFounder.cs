@@ -68,4 +68,41 @@ namespace JustNewPlayer
           return result;
        }//fn GetEdge
     }
+
+    // Данные панели задач для SHAppBarMessage
+    [StructLayout(LayoutKind.Sequential)]
+    public struct APPBARDATA
+    {
+        public int cbSize;
+        public IntPtr hWnd;
+        public uint uCallbackMessage;
+        public uint uEdge;
+        public RECT rc;
+        public IntPtr lParam;
+    }
+
+    // Прямоугольник в пикселях экрана
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+    }
+
+    // Сообщения SHAppBarMessage
+    enum ABMsg
+    {
+        ABM_GETTASKBARPOS = 5
+    }
+
+    // Края экрана
+    enum ABEdge
+    {
+        ABE_LEFT = 0,
+        ABE_TOP = 1,
+        ABE_RIGHT = 2,
+        ABE_BOTTOM = 3
+    }
 }
