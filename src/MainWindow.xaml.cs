@@ -6,7 +6,7 @@ using System.Windows.Threading;
 namespace JustNewPlayer
 {
     /// <summary>
-    /// Главное окно: настройки, окно плеера с двумя MediaElement и расписание
+    /// Главное окно: значок в трее, панели настроек и расписания, окно плеера с двумя MediaElement
     /// </summary>
     public partial class MainWindow : Window
     {
@@ -22,6 +22,10 @@ namespace JustNewPlayer
         int currentElement;
         int nextElement;
         DispatcherTimer scheduleTimer;
+        SettingsControllers settingsControllers;
+        ScheduleController scheduleController = new ScheduleController();
+        System.Windows.Forms.NotifyIcon notifyIcon;
+        Thickness margin;
 
         // Запуск
         public MainWindow()
@@ -33,6 +37,14 @@ namespace JustNewPlayer
             settings = new Settings();
             settings.LoadSettings(AppDomain.CurrentDomain.BaseDirectory + "settings.set");
             CreatePlayer();
+            settingsControllers = new SettingsControllers(new Control[] { widthSlider, heightSlider, blackCheckBox, widthBox, heightBox,
+                xSlider, ySlider, xBox, yBox, topMostCheckBox, stretchCheckBox, volumeSlider, soundCheckBox, volumeBox });
+
+            notifyIcon = new System.Windows.Forms.NotifyIcon();
+            notifyIcon.Icon = System.Drawing.SystemIcons.Application;
+            notifyIcon.Text = Title;
+            notifyIcon.Click += (s, e) => margin = NotifyIconController.HideShow(this);
+            notifyIcon.Visible = true;
 
             scheduleTimer = new DispatcherTimer();
             scheduleTimer.Interval = TimeSpan.FromSeconds(5);
@@ -86,6 +98,10 @@ namespace JustNewPlayer
                     currentElement = 0;
                     mainMediaElement.Source = new Uri(playlist.elements[0].url, UriKind.RelativeOrAbsolute);
                     PlayElement();
+                    if (scheduleController.isVisible)
+                    {
+                        scheduleController.setWindow(schedule, scheduleListBox, scheduleTextBlock);
+                    }
                 }
             }
             catch (Exception e)
@@ -143,6 +159,74 @@ namespace JustNewPlayer
             {
                 OpenNext(nextElement + 1);
             }
+        }
+
+        // До первого клика по значку окно остаётся на своём месте
+        void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            margin = new Thickness(Left, Top, 0, 0);
+        }
+
+        // Закрытие окна закрывает программу
+        void Window_Closed(object sender, EventArgs e)
+        {
+            notifyIcon.Dispose();
+            Application.Current.Shutdown();
+        }
+
+        // Любое изменение контролов настроек
+        void Controller_Changed(object sender, RoutedEventArgs e)
+        {
+            // Events raised before the controllers exist (while the XAML and the controllers set
+            // their first values) are left alone.
+            if (settingsControllers == null)
+            {
+                return;
+            }
+            try
+            {
+                settingsControllers.ControllerChanged((Control)sender, Player);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                // The box's text is not an Int16: the stored value goes back into the box.
+                LogController.LogErrors(ex.Message);
+                TextBox box = (TextBox)sender;
+                box.Text = settingsControllers.GetValue(box, settings).ToString();
+            }
+            NotifyIconController.Redraw(margin, this);
+        }
+
+        // Открытие и закрытие панели настроек
+        void SettingsButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (settingsControllers.isVisible)
+            {
+                AnimationController.MoveOut(settingsGrid);
+            }
+            else
+            {
+                AnimationController.MoveIn(settingsGrid);
+            }
+            settingsControllers.isVisible = !settingsControllers.isVisible;
+        }
+
+        // Открытие и закрытие панели расписания
+        void ScheduleButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (scheduleController.isVisible)
+            {
+                AnimationController.ScheduleOut(scheduleGrid);
+            }
+            else
+            {
+                if (schedule != null)
+                {
+                    scheduleController.setWindow(schedule, scheduleListBox, scheduleTextBlock);
+                }
+                AnimationController.ScheduleIn(scheduleGrid);
+            }
+            scheduleController.isVisible = !scheduleController.isVisible;
         }
     }
 }

@@ -21,8 +21,8 @@ namespace JustNewPlayer
             for(int i = 0; i < schedule.playlists.Count; i++){
                 string min = schedule.minutes[i] < 10 ? "0" : "";
                 string text = "Плейлист: " + schedule.playlists[i].url + "\n";
-                // Block j lists elements starting at the size of block j-1 only, not the sum of
-                // all earlier blocks.
+                // Block j lists elements starting at the sum of the sizes of all earlier blocks.
+                int start = 0;
                 for (int j = 0; j < schedule.playlists[i].blockSize.Count; j++)
                 {
                     text += "*** Блок " + (j + 1).ToString() + "***\n";
@@ -34,9 +34,10 @@ namespace JustNewPlayer
                         }
                         else
                         {
-                            text += "  " + (k + 1) + ". " + schedule.playlists[i].elements[k + schedule.playlists[i].blockSize[j - 1]].url + "\n";
+                            text += "  " + (k + 1) + ". " + schedule.playlists[i].elements[k + start].url + "\n";
                         }
                     }
+                    start += schedule.playlists[i].blockSize[j];
                 }
                 lb.Dispatcher.Invoke(() =>
                 {
