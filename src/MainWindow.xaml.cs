@@ -96,6 +96,7 @@ namespace JustNewPlayer
                     playlist = schedule.GetCurrenPlaylist(now);
                     LogController.ForceNewPlaylist(playlist.url);
                     currentElement = 0;
+                    mainMediaElement.Stop();
                     mainMediaElement.Source = new Uri(playlist.elements[0].url, UriKind.RelativeOrAbsolute);
                     PlayElement();
                     if (scheduleController.isVisible)
