@@ -124,7 +124,7 @@ namespace JustNewPlayer
         {
             // Runs on a thread-pool thread, not the UI thread.
             SaveSettings(path);
-            timer.Stop();
+            ((Timer)sender).Stop();
         }
 
         // Стандартные настройки

@@ -195,8 +195,8 @@ namespace JustNewPlayer
             }
         }
         /// <summary>
-        /// Returns the stored width or height for the matching text box and 0 for any other
-        /// control.
+        /// Returns the stored width, height or position for the matching text box and 0 for any
+        /// other control.
         /// </summary>
         public int GetValue(Control control, Settings settings)
         {
@@ -204,6 +204,10 @@ namespace JustNewPlayer
                 return settings.width;
             else if(control == this.heightTextBox)
                 return settings.height;
+            else if(control == this.positionXTextBox)
+                return settings.leftMargin;
+            else if(control == this.positionYTextBox)
+                return settings.topMargin;
             return 0;
         }
     }
