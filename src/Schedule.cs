@@ -55,16 +55,15 @@ namespace JustNewPlayer
 
             // The URI is turned back into a plain, unescaped path, e.g. "%20" becomes a space, and
             // stored in url for CheckMD5.
-            string url2 = Uri.UnescapeDataString(new Uri(url).AbsolutePath) + Uri.UnescapeDataString(new Uri(url).Query) + Uri.UnescapeDataString(new Uri(url).Fragment);
-            this.url = url2;
+            this.url = Uri.UnescapeDataString(new Uri(url).AbsolutePath) + Uri.UnescapeDataString(new Uri(url).Query) + Uri.UnescapeDataString(new Uri(url).Fragment);
 
-            XDocument doc = XDocument.Load(url2);
+            XDocument doc = XDocument.Load(this.url);
             // The namespace of the first node is reused, so the file may use a default namespace;
             // the first node must be an element.
             XNamespace space = ((XElement)doc.FirstNode).Name.Namespace;
 
             // Each playlist element needs location, hours and minutes children, or Value throws.
-            playlists.AddRange(doc.Descendants(space + "playlist").Select(file => new Playlist((string)file.Element(space + "location").Value)).ToList());
+            playlists.AddRange(doc.Descendants(space + "playlist").Select(file => new Playlist(file.Element(space + "location").Value)).ToList());
             // Плеер читает только до первого десятичного знака
             hours.AddRange(doc.Descendants(space + "playlist").Select(file => (int)Convert.ToDouble(file.Element(space + "hours").Value)).ToArray());
             minutes.AddRange(doc.Descendants(space + "playlist").Select(file => (int)Convert.ToDouble(file.Element(space + "minutes").Value)).ToArray());
