@@ -74,8 +74,7 @@ namespace JustNewPlayer
         // Получение координат
         public static System.Drawing.Point GetMousePositionWindowsForms()
         {
-            System.Drawing.Point point = System.Windows.Forms.Control.MousePosition;
-            return new System.Drawing.Point(point.X, point.Y);
+            return System.Windows.Forms.Control.MousePosition;
         }
     }
 }
