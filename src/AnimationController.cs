@@ -10,50 +10,50 @@ namespace JustNewPlayer
     class AnimationController
     {
         // Уезжает плеер (высвечивается иконка)
-        public static void MoveOut(Grid window)
+        public static void MoveOut(Grid target)
         {
             // Both animations share one 200 ms duration so the slide and the fade end together;
             // changing one alone makes the grid finish moving while still visible or already
             // invisible.
             ThicknessAnimation mainMove = new ThicknessAnimation();
-            mainMove.From = window.Margin;
+            mainMove.From = target.Margin;
             // Only the top margin is animated, to 0; left, right and bottom keep their current
             // values.
-            mainMove.To = new Thickness(window.Margin.Left, 0, window.Margin.Right, window.Margin.Bottom);
+            mainMove.To = new Thickness(target.Margin.Left, 0, target.Margin.Right, target.Margin.Bottom);
             mainMove.Duration = new Duration(TimeSpan.FromMilliseconds(200));
 
             DoubleAnimation mainOpacity = new DoubleAnimation();
-            mainOpacity.From = window.Opacity;
+            mainOpacity.From = target.Opacity;
             mainOpacity.To = 0;
             mainOpacity.Duration = new Duration(TimeSpan.FromMilliseconds(200));
 
-            window.BeginAnimation(Grid.MarginProperty, mainMove);
-            window.BeginAnimation(Grid.OpacityProperty, mainOpacity);
+            target.BeginAnimation(Grid.MarginProperty, mainMove);
+            target.BeginAnimation(Grid.OpacityProperty, mainOpacity);
             // Input is switched off at once, not when the fade ends, so the grid stops taking
             // clicks during the 200 ms slide.
-            window.IsEnabled = false;
+            target.IsEnabled = false;
         }
 
         // Приезжает плеер (прячется иконка)
-        public static void MoveIn(Grid window)
+        public static void MoveIn(Grid target)
         {
             ThicknessAnimation mainMove = new ThicknessAnimation();
-            mainMove.From = window.Margin;
+            mainMove.From = target.Margin;
             // The top margin goes to minus the grid's Height, which needs an explicit Height; with
             // an unset Height this is NaN.
-            mainMove.To = new Thickness(window.Margin.Left, (-window.Height), window.Margin.Right, window.Margin.Bottom);
+            mainMove.To = new Thickness(target.Margin.Left, (-target.Height), target.Margin.Right, target.Margin.Bottom);
             mainMove.Duration = new Duration(TimeSpan.FromMilliseconds(200));
 
             DoubleAnimation mainOpacity = new DoubleAnimation();
-            mainOpacity.From = window.Opacity;
+            mainOpacity.From = target.Opacity;
             mainOpacity.To = 1;
             mainOpacity.Duration = new Duration(TimeSpan.FromMilliseconds(200));
 
-            window.BeginAnimation(Grid.MarginProperty, mainMove);
-            window.BeginAnimation(Grid.OpacityProperty, mainOpacity);
+            target.BeginAnimation(Grid.MarginProperty, mainMove);
+            target.BeginAnimation(Grid.OpacityProperty, mainOpacity);
             // Input is switched back on immediately, so the grid is clickable while it is still
             // fading in.
-            window.IsEnabled = true;
+            target.IsEnabled = true;
         }
 
         // Расписание уезжает
