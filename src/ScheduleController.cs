@@ -28,14 +28,7 @@ namespace JustNewPlayer
                     text += "*** Блок " + (j + 1).ToString() + "***\n";
                     for (int k = 0; k < schedule.playlists[i].blockSize[j]; k++)
                     {
-                        if (j == 0)
-                        {
-                            text += "  " + (k + 1) + ". " + schedule.playlists[i].elements[k].url + "\n";
-                        }
-                        else
-                        {
-                            text += "  " + (k + 1) + ". " + schedule.playlists[i].elements[k + start].url + "\n";
-                        }
+                        text += "  " + (k + 1) + ". " + schedule.playlists[i].elements[k + start].url + "\n";
                     }
                     start += schedule.playlists[i].blockSize[j];
                 }
